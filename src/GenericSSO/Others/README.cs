@@ -1,0 +1,107 @@
+using System;
+using System.IO;
+
+namespace genericsso {
+	class README{
+		public static void help() {
+			using (StreamWriter readme = new StreamWriter("README.txt")) {
+				readme.WriteLine("GenericSSO :: Enterprise Single Sign-On Module");
+				readme.WriteLine("");
+				readme.WriteLine("*IMPORTANT: Minimum .NET Framework 4.8 is required");
+				readme.WriteLine("*Parameters will be always starting from Application Name configured in data.ini file as [SECTION]");
+				readme.WriteLine("*Commands passed through data.ini file is case-sensitive");
+				readme.WriteLine("*SPECIAL CHARACTERS NOT SUPPORTED: BACKSLASH (\\) & DOUBLE QUOTES(\")");
+				readme.WriteLine("");
+				readme.WriteLine("*SUPPORTED COMMANDS :: ");
+				readme.WriteLine("1. keys");
+				readme.WriteLine("2. keyswait");
+				readme.WriteLine("3. staticpassword (id/name/xpath/classname/tagname/send/sendwait)");
+				readme.WriteLine("4. link");
+				readme.WriteLine("5. partial-link");
+				readme.WriteLine("6. button (id/name/xpath/classname/tagname)");
+				readme.WriteLine("7. field1/2/3/4/5/... (id/name/xpath/classname/tagname/send/sendwait/password)");
+				readme.WriteLine("8. msgbox");
+				readme.WriteLine("9. sleep");
+				readme.WriteLine("10. blockinput");
+				readme.WriteLine("11. bringtofront (no parameter/s)");
+				readme.WriteLine("12. checkfname");
+				readme.WriteLine("13. checkfcname");
+				readme.WriteLine("14. checkfaid");
+				readme.WriteLine("15. checkffid");
+				readme.WriteLine("16. while (checkfname/checkfcname/checkfaid)");
+				readme.WriteLine("17. invokefile");
+				readme.WriteLine("");
+				readme.WriteLine("*Implementation examples for Supported Commands :: ");
+				readme.WriteLine("1. keys");
+				readme.WriteLine("==> This command will implement Microsoft SendKeys 'Send' calls. Please refer below webportal for more info:");
+				readme.WriteLine("https://docs.microsoft.com/en-us/dotnet/api/system.windows.forms.sendkeys.send?view=netcore-3.1");
+				readme.WriteLine("eg: keys:{TAB};keys:{ENTER}");
+				readme.WriteLine("");
+				readme.WriteLine("2. keyswait");
+				readme.WriteLine("==> This command will implement Microsoft SendKeys 'SendWait' calls. Please refer below webportal for more info:");
+				readme.WriteLine("https://docs.microsoft.com/en-us/dotnet/api/system.windows.forms.sendkeys.send?view=netcore-3.1");
+				readme.WriteLine("eg: keyswait:{TAB};keyswait:{ENTER}");
+				readme.WriteLine("");
+				readme.WriteLine("3. staticpassword");
+				readme.WriteLine("==> This command will support encrypted password string from a filename");
+				readme.WriteLine("eg: staticpassword:filename:id/name/xpath/tagname/classname/send/sendwait");
+				readme.WriteLine("");
+				readme.WriteLine("4. link");
+				readme.WriteLine("==> This command will help bypass links like \"Continue to this Website\" when you invoke any unencrypted webportal");
+				readme.WriteLine("eg: link:Continue to this Website");
+				readme.WriteLine("");
+				readme.WriteLine("5. partial-link");
+				readme.WriteLine("==> This command will help bypass links same as above, but in this function you can just provide part of entire string");
+				readme.WriteLine("eg: partial-link:Continue");
+				readme.WriteLine("");
+				readme.WriteLine("6. button");
+				readme.WriteLine("==> This command will help automate any button or focusing on any element. Extended parameters are id/name/xpath/classname/tagname.");
+				readme.WriteLine("eg: button:id:userName;button:name:Password");
+				readme.WriteLine("");
+				readme.WriteLine("7. field");
+				readme.WriteLine("==> This command will help to automate parameters passed to the program after very first parameter of Application Name. It'll start reading from second parameter passed as field1 and respectively field2,field3,.... and so on. Any \"field1 / 2 / 3 / ...\" selected in data.ini file with extended command as \"send\" will jus send that particular placeholder directly to the assigned attribute. ");
+				readme.WriteLine("eg: field1:xpath://*[@id=\"email\"];field2:send");
+				readme.WriteLine("");
+				readme.WriteLine("8. msgbox");
+				readme.WriteLine("==> This command will show a message box with the data written in the data.ini file");
+				readme.WriteLine("eg: msgbox:This is a test message;msgbox:Kindly wait till the process completes");
+				readme.WriteLine("");
+				readme.WriteLine("9. sleep");
+				readme.WriteLine("==> This command will help to sleep the program for a particular time frame and then executes the next command ");
+				readme.WriteLine("eg: sleep:1000");
+				readme.WriteLine("");
+				readme.WriteLine("10. blockinput");
+				readme.WriteLine("==> This command will help to block user input till the process starts for automation. You may enable at the start of the SSO and disable at the end. ");
+				readme.WriteLine("eg: blockinput:true/false");
+				readme.WriteLine("");
+				readme.WriteLine("11. bringtofront");
+				readme.WriteLine("==> This command doesn't require any extended parameter as it'll directly read from data.ini file \"PROCESSNAME\" parameter and will bring that mentioned process in front for automation to work like sendkeys using \"keys\"");
+				readme.WriteLine("eg: bringtofront");
+				readme.WriteLine("");
+				readme.WriteLine("12. checkfname");
+				readme.WriteLine("==> This command will help to check whether focused element name is the same as mentioned in data.ini file or not. Mostly to use when sending password on screen");
+				readme.WriteLine("eg: checkfname:username;checkfname:password");
+				readme.WriteLine("");
+				readme.WriteLine("13. checkfcname");
+				readme.WriteLine("==> This command will help to check whether focused element classname is the same as mentioned in data.ini file or not. Mostly to use when sending password on screen");
+				readme.WriteLine("eg: checkfcname:username;checkfcname:password");
+				readme.WriteLine("");
+				readme.WriteLine("14. checkfaid");
+				readme.WriteLine("==> This command will help to check whether focused element automation ID is the same as mentioned in data.ini file or not");
+				readme.WriteLine("eg: checkfaid:10001;checkfaid:10002");
+				readme.WriteLine("");
+				readme.WriteLine("15. checkffid");
+				readme.WriteLine("==> This command will help to check whether focused element framework ID is the same as mentioned in data.ini file or not");
+				readme.WriteLine("eg: checkffid:10001;checkffid:10002");
+				readme.WriteLine("");
+				readme.WriteLine("16. while");
+				readme.WriteLine("==> This command have support for extended command i.e. checkfname/checkfcname/checkfaid/checkffid. This will help to wait for the mentioned attribute to come in focus or in selected mode to do further automation");
+				readme.WriteLine("eg: while:checkfname:username;while:checkfcname:Password");
+				readme.WriteLine("");
+				readme.WriteLine("17. invokefile");
+				readme.WriteLine("==> This command can be used to invoke any file in between or after automation with the confirmation dialog to the user.");
+				readme.WriteLine("eg: invokefile:OKCancel:Do you want the some file to be invoked?:filepath:filearguments;invokefile:YesNo:Some Message:filepath:filearguments");
+			}
+		}
+	}
+}
