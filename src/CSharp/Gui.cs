@@ -49,7 +49,7 @@ namespace genericsso
                     if (!String.IsNullOrEmpty(txtEntry.Text) || !String.IsNullOrEmpty(cbAppName.Text))
                     {
                         // Passing data to Program.cs variables for further usage
-                        Program.appName = txtEntry.Text;
+                        Program.appName = cbApplication.Text == "Existing" ? cbAppName.Text : txtEntry.Text;
                         Program.application = cbApplication.Text;
                         Program.format = cbFormat.Text;
                         Program.form = cbForm.Text;
