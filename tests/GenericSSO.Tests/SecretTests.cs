@@ -51,6 +51,7 @@ namespace GenericSSO.Tests
             string directory = Path.GetTempFileName();
             File.WriteAllText(directory, "CORP\\maker:pw1\nCORP\\checker:pw2\n");
             Environment.SetEnvironmentVariable("SSO_DIRECTORY", directory);
+            Ui.WriteData("[PORTAL]\nFORMAT=WEB\n");
             string log = Path.Combine(Environment.CurrentDirectory, "DecryptionLogs-" + Ui.Today + ".log");
             File.Delete(log);
             string copied = null;
