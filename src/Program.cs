@@ -39,11 +39,12 @@ namespace genericsso
             Application.EnableVisualStyles();
             currentDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             exeDir = Path.Combine(currentDir, "data.ini");
+            string encrypted = currentDir + "\\data.encrypt";
 
             // The data file rests encrypted; it is readable only while a job runs
-            if (File.Exists(currentDir + "\\data.encrypt"))
+            if (File.Exists(encrypted))
             {
-                FileEncryptor.DecryptFile(currentDir + "\\data.encrypt", exeDir);
+                FileEncryptor.DecryptFile(encrypted, exeDir);
             }
 
             try
@@ -82,7 +83,7 @@ namespace genericsso
             {
                 if (File.Exists(exeDir))
                 {
-                    FileEncryptor.EncryptFile(exeDir, currentDir + "\\data.encrypt");
+                    FileEncryptor.EncryptFile(exeDir, encrypted);
                     File.Delete(exeDir);
                 }
             }

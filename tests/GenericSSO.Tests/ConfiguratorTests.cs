@@ -7,28 +7,29 @@ namespace GenericSSO.Tests
 {
     public class ConfiguratorTests
     {
-        private static void New(Form form, string name, string format)
-        {
-            Ui.Fill(form, "cbApplication", "New", "txtEntry", name, "cbFormat", format, "cbForm", "False", "cbEventLogs", "False", "cbMultipleAccess", "False", "cbLogOff", "True", "txtDelete", "");
-            Ui.Click(form, "btnSubmit");
-        }
-
-        [Fact]
-        public void NewWebApplicationIsSavedToTheEncryptedDataFile()
+        // Configurator New, then the Thin or Thick Client Configurator filled with the given fields
+        private static void ConfigureNew(string name, string format, params string[] clientFields)
         {
             Ui.WriteData("");
             Ui.Run(form =>
             {
                 if (form is Configurator)
                 {
-                    New(form, "PORTAL", "WEB");
+                    Ui.Fill(form, "cbApplication", "New", "txtEntry", name, "cbFormat", format, "cbForm", "False", "cbEventLogs", "False", "cbMultipleAccess", "False", "cbLogOff", "True", "txtDelete", "");
+                    Ui.Click(form, "btnSubmit");
                 }
-                else if (form is ThinClient)
+                else if (form is ThinClient || form is ThickClient)
                 {
-                    Ui.Fill(form, "txtDriverPath", "/usr/bin", "cbDebug", "False", "cbBrowser", "Chrome", "txtURL", "http://127.0.0.1/login", "txtAutomation", "field1:id:user;button:id:go");
+                    Ui.Fill(form, clientFields);
                     Ui.Click(form, "btnSubmit");
                 }
             });
+        }
+
+        [Fact]
+        public void NewWebApplicationIsSavedToTheEncryptedDataFile()
+        {
+            ConfigureNew("PORTAL", "WEB", "txtDriverPath", "/usr/bin", "cbDebug", "False", "cbBrowser", "Chrome", "txtURL", "http://127.0.0.1/login", "txtAutomation", "field1:id:user;button:id:go");
 
             Assert.Contains("Application generated successfully", Ui.Messages);
             Assert.False(File.Exists(Ui.DataFile));
@@ -42,19 +43,7 @@ namespace GenericSSO.Tests
         [Fact]
         public void NewThickClientApplicationIsSaved()
         {
-            Ui.WriteData("");
-            Ui.Run(form =>
-            {
-                if (form is Configurator)
-                {
-                    New(form, "CRM", "APP");
-                }
-                else if (form is ThickClient)
-                {
-                    Ui.Fill(form, "cbRunASTraditional", "False", "txtRunASUser", "alice", "txtRunASPassword", "pw", "txtRunASDomain", "CORP", "txtPath", "/usr/bin/crm", "txtArguments", "-v", "txtWorkingDirectory", "/tmp", "txtProcess", "crm", "txtAutomation", "sleep:100");
-                    Ui.Click(form, "btnSubmit");
-                }
-            });
+            ConfigureNew("CRM", "APP", "cbRunASTraditional", "False", "txtRunASUser", "alice", "txtRunASPassword", "pw", "txtRunASDomain", "CORP", "txtPath", "/usr/bin/crm", "txtArguments", "-v", "txtWorkingDirectory", "/tmp", "txtProcess", "crm", "txtAutomation", "sleep:100");
 
             Assert.Contains("Application generated successfully", Ui.Messages);
             IniFile data = Ui.ReadData();
