@@ -103,7 +103,7 @@ namespace genericsso
                         {
                             using (PrincipalContext AD2 = new PrincipalContext(ContextType.Domain, txtDomain2.Text))
                             {
-                                if (AD2.ValidateCredentials(txtUser2.Text, txtPwd2.Text) != true)
+                                if (AD2.ValidateCredentials(txtUser2.Text, txtPwd2.Text) != true || (string.Equals(txtUser1.Text, txtUser2.Text, StringComparison.OrdinalIgnoreCase) && string.Equals(txtDomain1.Text, txtDomain2.Text, StringComparison.OrdinalIgnoreCase)))
                                 { MessageBox.Show("Authentication Failed for Second User", "Alert", MessageBoxButtons.OK, MessageBoxIcon.Information); }
                                 else
                                 {
@@ -135,6 +135,7 @@ namespace genericsso
                         EventLog.WriteEntry("Local Machine", "Following Error Occurred : " + Environment.NewLine + ex.ToString(), EventLogEntryType.Warning, 369);
                     }
                 }
+                MessageBox.Show("Error occurred: " + ex.Message, "Alert", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
         }
 

@@ -87,6 +87,8 @@ namespace genericsso
             }
             catch (Exception ex)
             {
+                Extras.NativeMethods.BlockInput(false);
+
                 // Comment this line if you don't want logs
                 Extras.Logger(@"Error logged on " + DateTime.Now.ToString("H:mm:ss") + Environment.NewLine + ex.Message + Environment.NewLine, "Call-" + DateTime.Today.ToString("ddMMyyyy") + ".log");
 
@@ -97,7 +99,7 @@ namespace genericsso
                     {
                         EventLog.CreateEventSource("Local Machine", "Enterprise Generic SSO");
                     }
-                    EventLog.WriteEntry("Call", "Following Error Occurred : " + $"{Environment.NewLine}" + ex.ToString(), EventLogEntryType.Warning, 369);
+                    EventLog.WriteEntry("Local Machine", "Following Error Occurred : " + $"{Environment.NewLine}" + ex.ToString(), EventLogEntryType.Warning, 369);
                 }
             }
         }
@@ -148,9 +150,8 @@ namespace genericsso
                     }
 
                     ChromeOptions options = new ChromeOptions();
-                    options.AcceptInsecureCertificates = true;
+                    options.AcceptInsecureCertificates = false;
                     options.UnhandledPromptBehavior = UnhandledPromptBehavior.Accept;
-                    options.AddArgument("ignore-certificate-errors");
                     options.SetLoggingPreference(LogType.Driver, LogLevel.All);
 
                     
@@ -175,7 +176,7 @@ namespace genericsso
                     }
 
                     FirefoxOptions options = new FirefoxOptions();
-                    options.AcceptInsecureCertificates = true;
+                    options.AcceptInsecureCertificates = false;
                     options.UnhandledPromptBehavior = UnhandledPromptBehavior.Accept;
                     options.SetLoggingPreference(LogType.Driver, LogLevel.All);
 
@@ -206,7 +207,7 @@ namespace genericsso
                     }
 
                     EdgeOptions options = new EdgeOptions();
-                    options.AcceptInsecureCertificates = true;
+                    options.AcceptInsecureCertificates = false;
                     options.UnhandledPromptBehavior = UnhandledPromptBehavior.Accept;
                     options.SetLoggingPreference(LogType.Driver, LogLevel.All);
 

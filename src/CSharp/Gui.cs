@@ -46,7 +46,7 @@ namespace genericsso
                 // Checking certains fields should not be null corresponding to selections made
                 if (!String.IsNullOrEmpty(cbApplication.Text) && !String.IsNullOrEmpty(cbForm.Text) && !String.IsNullOrEmpty(cbEventLogs.Text) && !String.IsNullOrEmpty(cbFormat.Text) && !String.IsNullOrEmpty(cbMultipleAccess.Text) && !String.IsNullOrEmpty(cbLogOff.Text))
                 {
-                    if (!String.IsNullOrEmpty(txtEntry.Text) || !String.IsNullOrEmpty(cbAppName.Text))
+                    if (!String.IsNullOrEmpty(cbApplication.Text == "Existing" ? cbAppName.Text : txtEntry.Text))
                     {
                         // Passing data to Program.cs variables for further usage
                         Program.appName = cbApplication.Text == "Existing" ? cbAppName.Text : txtEntry.Text;
@@ -180,7 +180,7 @@ namespace genericsso
                     {
                         EventLog.CreateEventSource("Local Machine", "Enterprise Generic SSO");
                     }
-                    EventLog.WriteEntry("Configurator", "Following Error Occurred : " + $"{Environment.NewLine}" + ex.ToString(), EventLogEntryType.Warning, 369);
+                    EventLog.WriteEntry("Local Machine", "Following Error Occurred : " + $"{Environment.NewLine}" + ex.ToString(), EventLogEntryType.Warning, 369);
                 }
 
                 MessageBox.Show("Error occurred: " + ex.Message, "Alert", MessageBoxButtons.OK, MessageBoxIcon.Information);

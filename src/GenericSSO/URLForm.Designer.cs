@@ -73,8 +73,10 @@ namespace genericsso
                                 {
                                     int fieldIndex = Program.runasarguments.IndexOf("field");
                                     string fieldAppend = Program.runasarguments.Substring((fieldIndex + 5), 1);
-                                    Program.runasarguments = Program.runasarguments.Replace("field" + fieldAppend, txtIP.Text);
+                                    Program.runasarguments = Program.runasarguments.Replace("field" + fieldAppend, "\0");
                                 }
+                                // The target goes in after the loop, so that a target holding "field" is not taken for a field
+                                Program.runasarguments = Program.runasarguments.Replace("\0", txtIP.Text);
                             }
 
                         }
@@ -93,8 +95,10 @@ namespace genericsso
                                     {
                                         int fieldIndex = Program.automation.IndexOf("field");
                                         string fieldAppend = Program.automation.Substring((fieldIndex + 5), 1);
-                                        Program.automation = Program.automation.Replace("field" + fieldAppend, txtIP.Text);
+                                        Program.automation = Program.automation.Replace("field" + fieldAppend, "\0");
                                     }
+                                    // The target goes in after the loop, so that a target holding "field" is not taken for a field
+                                    Program.automation = Program.automation.Replace("\0", txtIP.Text);
                                 }
                            
                         }

@@ -78,5 +78,23 @@ namespace GenericSSO.Tests
             Assert.Equal("http://127.0.0.1/new", Ui.ReadData().Read("URL", "PORTAL"));
             Assert.DoesNotContain("[]", AesOperation.DecryptString("PLACEHOLDER-KEY-0123456789ABCDEF", File.ReadAllText(Ui.Encrypted)));
         }
+
+        // A name typed under New does not stand for the existing application that was not picked
+        [Fact]
+        public void ExistingApplicationMustBePicked()
+        {
+            Ui.WriteData("[PORTAL]\nFORMAT=WEB\n");
+            Ui.Run(form =>
+            {
+                if (form is Configurator)
+                {
+                    Ui.Fill(form, "cbApplication", "New", "txtEntry", "OTHER", "cbApplication", "Existing", "cbFormat", "WEB", "cbForm", "False", "cbEventLogs", "False", "cbMultipleAccess", "False", "cbLogOff", "False");
+                    Ui.Click(form, "btnSubmit");
+                    form.Close();
+                }
+            });
+
+            Assert.Equal(new[] { "Kindly fill/select Application Name to proceed further" }, Ui.Messages);
+        }
     }
 }

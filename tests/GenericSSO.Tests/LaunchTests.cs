@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.InteropServices;
 using genericsso;
 using Xunit;
 
@@ -53,6 +54,33 @@ namespace GenericSSO.Tests
             Ui.Kill("SSOAPP");
 
             Assert.StartsWith("viarunas\n", Args());
+        }
+
+        [DllImport("libX11.so.6")]
+        private static extern IntPtr XOpenDisplay(string name);
+
+        [DllImport("libX11.so.6")]
+        private static extern IntPtr XDefaultRootWindow(IntPtr display);
+
+        [DllImport("libX11.so.6")]
+        private static extern int XGrabKeyboard(IntPtr display, IntPtr window, int ownerEvents, int pointerMode, int keyboardMode, IntPtr time);
+
+        [DllImport("libX11.so.6")]
+        private static extern int XCloseDisplay(IntPtr display);
+
+        // The input blocked for runas is given back when runas cannot be started
+        [Fact]
+        public void InputIsGivenBackWhenRunasFails()
+        {
+            File.Delete(Path.Combine(Environment.CurrentDirectory, @"C:\Windows\System32\runas.exe"));
+            Ui.WriteData(Section("CRM", "ARGUMENTS=\nAUTOMATION=\n").Replace("RUNAS.TRADITIONAL=False", "RUNAS.TRADITIONAL=True"));
+            Ui.Run(null, "CRM");
+
+            IntPtr display = XOpenDisplay(null);
+            int grab = XGrabKeyboard(display, XDefaultRootWindow(display), 0, 1, 1, IntPtr.Zero);
+            XCloseDisplay(display);
+            Extras.NativeMethods.BlockInput(false);
+            Assert.Equal(0, grab);
         }
 
         [Fact]

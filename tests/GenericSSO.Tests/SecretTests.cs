@@ -44,9 +44,10 @@ namespace GenericSSO.Tests
 
         // Maker and checker sign in, then the decrypted password goes to the clipboard
         [Theory]
-        [InlineData("maker", "Password copied to the clipboard. Kindly do not PASTE it in clear text on recorded/shared screen.", "Pa55word")]
-        [InlineData("stranger", "Authentication Failed for First User", "untouched")]
-        public void DecryptionNeedsTwoDirectoryUsers(string firstUser, string message, string clipboard)
+        [InlineData("maker", "pw1", "Password copied to the clipboard. Kindly do not PASTE it in clear text on recorded/shared screen.", "Pa55word")]
+        [InlineData("stranger", "pw1", "Authentication Failed for First User", "untouched")]
+        [InlineData("checker", "pw2", "Authentication Failed for Second User", "untouched")]
+        public void DecryptionNeedsTwoDirectoryUsers(string firstUser, string firstPassword, string message, string clipboard)
         {
             string directory = Path.GetTempFileName();
             File.WriteAllText(directory, "CORP\\maker:pw1\nCORP\\checker:pw2\n");
@@ -60,7 +61,7 @@ namespace GenericSSO.Tests
                 if (form is DecryptorAuth)
                 {
                     Clipboard.SetText("untouched");
-                    Ui.Fill(form, "txtString", AesOperation.EncryptString(Key, "Pa55word"), "txtUser1", firstUser, "txtPwd1", "pw1", "txtDomain1", "CORP", "txtUser2", "checker", "txtPwd2", "pw2", "txtDomain2", "CORP");
+                    Ui.Fill(form, "txtString", AesOperation.EncryptString(Key, "Pa55word"), "txtUser1", firstUser, "txtPwd1", firstPassword, "txtDomain1", "CORP", "txtUser2", "checker", "txtPwd2", "pw2", "txtDomain2", "CORP");
                     Ui.Click(form, "btnSubmit");
                     form.Close();
                 }
