@@ -99,7 +99,7 @@ namespace genericsso
                     {
                         EventLog.CreateEventSource("Local Machine", "Enterprise Generic SSO");
                     }
-                    EventLog.WriteEntry("Local Machine", "Following Error Occurred : " + $"{Environment.NewLine}" + ex.ToString(), EventLogEntryType.Warning, 369);
+                    EventLog.WriteEntry("Local Machine", "Following Error Occurred : " + Environment.NewLine + ex.ToString(), EventLogEntryType.Warning, 369);
                 }
             }
         }
@@ -237,7 +237,7 @@ namespace genericsso
                     {
                         EventLog.CreateEventSource("Call", "Enterprise Generic SSO");
                     }
-                    EventLog.WriteEntry("Call", "Following Error Occurred : " + $"{Environment.NewLine}" + ex.ToString(), EventLogEntryType.Warning, 369);
+                    EventLog.WriteEntry("Call", "Following Error Occurred : " + Environment.NewLine + ex.ToString(), EventLogEntryType.Warning, 369);
                 }
 
                 if (System.Windows.Forms.MessageBox.Show("Process interrupted. Do you want to logoff and start again?", "Alert", System.Windows.Forms.MessageBoxButtons.OKCancel, System.Windows.Forms.MessageBoxIcon.Information) == System.Windows.Forms.DialogResult.OK)

@@ -180,7 +180,7 @@ namespace genericsso
                     {
                         EventLog.CreateEventSource("Local Machine", "Enterprise Generic SSO");
                     }
-                    EventLog.WriteEntry("Local Machine", "Following Error Occurred : " + $"{Environment.NewLine}" + ex.ToString(), EventLogEntryType.Warning, 369);
+                    EventLog.WriteEntry("Local Machine", "Following Error Occurred : " + Environment.NewLine + ex.ToString(), EventLogEntryType.Warning, 369);
                 }
 
                 MessageBox.Show("Error occurred: " + ex.Message, "Alert", MessageBoxButtons.OK, MessageBoxIcon.Information);

@@ -22,7 +22,7 @@ namespace genericsso {
 						SendKeys.SendWait(Regex.Replace(skey[1], @"[+^%~()]", "{$0}"));
 					}
 					else if (string.Equals(skey[0], "msgbox", StringComparison.OrdinalIgnoreCase)) {
-						MessageBox.Show(skey[1].ToString(), "Alert", MessageBoxButtons.OK, MessageBoxIcon.Information);
+						MessageBox.Show(skey[1], "Alert", MessageBoxButtons.OK, MessageBoxIcon.Information);
 					}
 					else if (string.Equals(skey[0], "sleep", StringComparison.OrdinalIgnoreCase)) {
 						Thread.Sleep(Convert.ToInt32(skey[1]));
@@ -31,7 +31,7 @@ namespace genericsso {
 						if (string.Equals(skey[1], "OKCancel", StringComparison.OrdinalIgnoreCase)) {
 							if (MessageBox.Show(skey[2], "Alert", MessageBoxButtons.OKCancel, MessageBoxIcon.Information) == DialogResult.OK) {
 								ProcessStartInfo pro = new ProcessStartInfo {
-									FileName = @skey[3],
+									FileName = skey[3],
 									Arguments = skey[4],
 									UseShellExecute = false
 								};
@@ -41,7 +41,7 @@ namespace genericsso {
 						else if (string.Equals(skey[1], "YesNo", StringComparison.OrdinalIgnoreCase)) {
 							if (MessageBox.Show(skey[2], "Alert", MessageBoxButtons.YesNo, MessageBoxIcon.Information) == DialogResult.Yes){
 								ProcessStartInfo pro = new ProcessStartInfo {
-									FileName = @skey[3],
+									FileName = skey[3],
 									Arguments = skey[4],
 									UseShellExecute = false
 								};
@@ -65,37 +65,37 @@ namespace genericsso {
 					}
 					else if (string.Equals(skey[0], "staticpassword", StringComparison.OrdinalIgnoreCase)) {
 						Thread.Sleep(200);
-						string enc = EDEngine.decryptor(skey[1].ToString());
+						string enc = EDEngine.decryptor(skey[1]);
 
 						if (string.Equals(skey[2], "id", StringComparison.OrdinalIgnoreCase)) {
 							Thread.Sleep(200);
 							driver.FindElement(By.Id(skey[3])).Clear();
 							Thread.Sleep(100);
-							driver.FindElement(By.Id(skey[3])).SendKeys(@enc);
+							driver.FindElement(By.Id(skey[3])).SendKeys(enc);
 						}
 						else if (string.Equals(skey[2], "name", StringComparison.OrdinalIgnoreCase)) {
 							Thread.Sleep(200);
 							driver.FindElement(By.Name(skey[3])).Clear();
 							Thread.Sleep(100);
-							driver.FindElement(By.Name(skey[3])).SendKeys(@enc);
+							driver.FindElement(By.Name(skey[3])).SendKeys(enc);
 						}
 						else if (string.Equals(skey[2], "classname", StringComparison.OrdinalIgnoreCase)) {
 							Thread.Sleep(200);
 							driver.FindElement(By.ClassName(skey[3])).Clear();
 							Thread.Sleep(100);
-							driver.FindElement(By.ClassName(skey[3])).SendKeys(@enc);
+							driver.FindElement(By.ClassName(skey[3])).SendKeys(enc);
 						}
 						else if (string.Equals(skey[2], "tagname", StringComparison.OrdinalIgnoreCase)) {
 							Thread.Sleep(200);
 							driver.FindElement(By.TagName(skey[3])).Clear();
 							Thread.Sleep(100);
-							driver.FindElement(By.TagName(skey[3])).SendKeys(@enc);
+							driver.FindElement(By.TagName(skey[3])).SendKeys(enc);
 						}
 						else if (String.Compare(skey[2], "xpath", StringComparison.OrdinalIgnoreCase) == 0) {
 							Thread.Sleep(200);
 							driver.FindElement(By.XPath(skey[3])).Clear();
 							Thread.Sleep(100);
-							driver.FindElement(By.XPath(skey[3])).SendKeys(@enc);
+							driver.FindElement(By.XPath(skey[3])).SendKeys(enc);
 						}
 						else if (string.Equals(skey[2], "send", StringComparison.OrdinalIgnoreCase)) {
 							Thread.Sleep(200);
@@ -151,45 +151,45 @@ namespace genericsso {
 						if (string.Equals(skey[1], "id", StringComparison.OrdinalIgnoreCase)) {
 							Thread.Sleep(200);
 							driver.FindElement(By.Id(skey[2])).Clear();
-							string txt = Program.passedArray[Convert.ToInt32(fno)].ToString();
+							string txt = Program.passedArray[Convert.ToInt32(fno)];
 							Thread.Sleep(100);
 							driver.FindElement(By.Id(skey[2])).SendKeys(txt);
 						}
 						else if (string.Equals(skey[1], "name", StringComparison.OrdinalIgnoreCase)) {
 							Thread.Sleep(200);
 							driver.FindElement(By.Name(skey[2])).Clear();
-							string txt = Program.passedArray[Convert.ToInt32(fno)].ToString();
+							string txt = Program.passedArray[Convert.ToInt32(fno)];
 							Thread.Sleep(100);
 							driver.FindElement(By.Name(skey[2])).SendKeys(txt);
 						}
 						else if (string.Equals(skey[1], "classname", StringComparison.OrdinalIgnoreCase)) {
 							Thread.Sleep(200);
 							driver.FindElement(By.ClassName(skey[2])).Clear();
-							string txt = Program.passedArray[Convert.ToInt32(fno)].ToString();
+							string txt = Program.passedArray[Convert.ToInt32(fno)];
 							Thread.Sleep(100);
 							driver.FindElement(By.ClassName(skey[2])).SendKeys(txt);
 						}
 						else if (string.Equals(skey[1], "tagname", StringComparison.OrdinalIgnoreCase)) {
 							Thread.Sleep(200);
 							driver.FindElement(By.TagName(skey[2])).Clear();
-							string txt = Program.passedArray[Convert.ToInt32(fno)].ToString();
+							string txt = Program.passedArray[Convert.ToInt32(fno)];
 							Thread.Sleep(100);
 							driver.FindElement(By.TagName(skey[2])).SendKeys(txt);
 						}
 						else if (String.Compare(skey[1], "xpath", StringComparison.OrdinalIgnoreCase) == 0) {
 							Thread.Sleep(200);
 							driver.FindElement(By.XPath(skey[2])).Clear();
-							string txt = Program.passedArray[Convert.ToInt32(fno)].ToString();
+							string txt = Program.passedArray[Convert.ToInt32(fno)];
 							Thread.Sleep(100);
 							driver.FindElement(By.XPath(skey[2])).SendKeys(txt);
 						}
 						else if (string.Equals(skey[1], "send", StringComparison.OrdinalIgnoreCase)) {
 							Thread.Sleep(200);
-							SendKeys.Send(Regex.Replace(Program.passedArray[Convert.ToInt32(fno)].ToString(), @"[+^%~(){}]", "{$0}"));
+							SendKeys.Send(Regex.Replace(Program.passedArray[Convert.ToInt32(fno)], @"[+^%~(){}]", "{$0}"));
 						}
 						else if (string.Equals(skey[1], "sendwait", StringComparison.OrdinalIgnoreCase)) {
 							Thread.Sleep(200);
-							SendKeys.SendWait(Regex.Replace(Program.passedArray[Convert.ToInt32(fno)].ToString(), @"[+^%~(){}]", "{$0}"));
+							SendKeys.SendWait(Regex.Replace(Program.passedArray[Convert.ToInt32(fno)], @"[+^%~(){}]", "{$0}"));
 						}
 						else {
 							MessageBox.Show("FIELD property is not configured properly. Kindly check & reconfigure it correctly to proceed.", "Alert", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -262,7 +262,7 @@ namespace genericsso {
 			catch (Exception ex) {
 				Extras.NativeMethods.BlockInput(false);
 
-				Extras.Logger("Error logged on " + DateTime.Now.ToString("H:mm:ss") + @Environment.NewLine + ex.Message + @Environment.NewLine, "Func-" + DateTime.Today.ToString("ddMMyyyy") + ".log");
+				Extras.Logger("Error logged on " + DateTime.Now.ToString("H:mm:ss") + Environment.NewLine + ex.Message + Environment.NewLine, "Func-" + DateTime.Today.ToString("ddMMyyyy") + ".log");
 
 				// EventLogging:
 				if (string.Equals(Program.eventlog, "true", StringComparison.OrdinalIgnoreCase)) {
