@@ -92,11 +92,10 @@ namespace genericsso
             var iniParser = new FileIniDataParser();
             FileEncryptor.DecryptFile(Program.currentDir + "\\data.encrypt", Program.exeDir);
             IniData dataFile = iniParser.ReadFile(Program.exeDir);
-            int i = 0;
             foreach (SectionData section in dataFile.Sections)
             {
                 string[] splitSectionName = section.SectionName.Split(' ');
-                cbAppName.Items.Add(splitSectionName[i]);
+                cbAppName.Items.Add(splitSectionName[0]);
             }
             FileEncryptor.EncryptFile(Program.exeDir, Program.currentDir + "\\data.encrypt");
             File.Delete(Program.exeDir);

@@ -136,8 +136,6 @@ namespace genericsso
         {
             try
             {
-                String sectionnames = "";
-                int x = 0;
                 if (cbApplication.Text == "Existing")
                 {
                     FileIniDataParser myIni = new FileIniDataParser();
@@ -145,9 +143,8 @@ namespace genericsso
 
                     foreach (SectionData section in parsedData.Sections)
                     {
-                        sectionnames += $"{section.SectionName}" + $"{Environment.NewLine}";
                         String[] individualsectionnamesplit = section.SectionName.Split(' ');
-                        cbAppName.Items.Add(individualsectionnamesplit[x]);
+                        cbAppName.Items.Add(individualsectionnamesplit[0]);
                     }
                     txtEntry.Hide();
                     cbAppName.Show();

@@ -29,13 +29,6 @@ namespace genericsso
         }
         private void URLForm_Load(object sender, EventArgs e)
         {
-
-            URLForm frm1 = new URLForm();
-            frm1.Size = new Size(600, 160);
-            frm1.StartPosition = FormStartPosition.CenterScreen;
-            frm1.AutoScaleMode = AutoScaleMode.Dpi;
-
-
             if (string.Equals(Program.format, "app", StringComparison.OrdinalIgnoreCase))
             {
                 txtURL.Hide();
