@@ -192,7 +192,7 @@ namespace genericsso
                 }
                 else if (String.Equals(browser, "edge", StringComparison.OrdinalIgnoreCase))
                 {
-                    // Step : Configure the directory containing driver 
+                    // Configure the directory containing driver
                     string MyDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                     Directory.SetCurrentDirectory(MyDir);
 

@@ -43,7 +43,7 @@ namespace genericsso
         #endregion
 
 
-        #region Step1CallCredProvider
+        #region CallCredProvider
         private void btnExecute_Click(object sender, EventArgs e)
         {
             try
