@@ -65,47 +65,47 @@ namespace genericsso {
 					}
 					else if (string.Equals(skey[0], "staticpassword", StringComparison.OrdinalIgnoreCase)) {
 						Thread.Sleep(200);
-						string enc = EDEngine.decryptor(skey[1]);
+						string password = EDEngine.decryptor(skey[1]);
 
 						if (string.Equals(skey[2], "id", StringComparison.OrdinalIgnoreCase)) {
 							Thread.Sleep(200);
 							driver.FindElement(By.Id(skey[3])).Clear();
 							Thread.Sleep(100);
-							driver.FindElement(By.Id(skey[3])).SendKeys(enc);
+							driver.FindElement(By.Id(skey[3])).SendKeys(password);
 						}
 						else if (string.Equals(skey[2], "name", StringComparison.OrdinalIgnoreCase)) {
 							Thread.Sleep(200);
 							driver.FindElement(By.Name(skey[3])).Clear();
 							Thread.Sleep(100);
-							driver.FindElement(By.Name(skey[3])).SendKeys(enc);
+							driver.FindElement(By.Name(skey[3])).SendKeys(password);
 						}
 						else if (string.Equals(skey[2], "classname", StringComparison.OrdinalIgnoreCase)) {
 							Thread.Sleep(200);
 							driver.FindElement(By.ClassName(skey[3])).Clear();
 							Thread.Sleep(100);
-							driver.FindElement(By.ClassName(skey[3])).SendKeys(enc);
+							driver.FindElement(By.ClassName(skey[3])).SendKeys(password);
 						}
 						else if (string.Equals(skey[2], "tagname", StringComparison.OrdinalIgnoreCase)) {
 							Thread.Sleep(200);
 							driver.FindElement(By.TagName(skey[3])).Clear();
 							Thread.Sleep(100);
-							driver.FindElement(By.TagName(skey[3])).SendKeys(enc);
+							driver.FindElement(By.TagName(skey[3])).SendKeys(password);
 						}
 						else if (String.Compare(skey[2], "xpath", StringComparison.OrdinalIgnoreCase) == 0) {
 							Thread.Sleep(200);
 							driver.FindElement(By.XPath(skey[3])).Clear();
 							Thread.Sleep(100);
-							driver.FindElement(By.XPath(skey[3])).SendKeys(enc);
+							driver.FindElement(By.XPath(skey[3])).SendKeys(password);
 						}
 						else if (string.Equals(skey[2], "send", StringComparison.OrdinalIgnoreCase)) {
 							Thread.Sleep(200);
-							enc = Regex.Replace(enc, @"[+^%~(){}]", "{$0}");
-							SendKeys.Send(enc);
+							password = Regex.Replace(password, @"[+^%~(){}]", "{$0}");
+							SendKeys.Send(password);
 						}
 						else if (string.Equals(skey[2], "sendwait", StringComparison.OrdinalIgnoreCase)) {
 							Thread.Sleep(200);
-							enc = Regex.Replace(enc, @"[+^%~(){}]", "{$0}");
-							SendKeys.SendWait(enc);
+							password = Regex.Replace(password, @"[+^%~(){}]", "{$0}");
+							SendKeys.SendWait(password);
 						}
 					}
 					else if (string.Equals(skey[0], "link", StringComparison.OrdinalIgnoreCase)) {
@@ -245,8 +245,8 @@ namespace genericsso {
 				Thread.Sleep(5000);
 
 				if (string.Equals(Program.multipleAccess, "true", StringComparison.OrdinalIgnoreCase) && string.Equals(Program.form, "true", StringComparison.OrdinalIgnoreCase)) {
-					URLForm usF = new URLForm();
-					usF.ShowDialog();
+					URLForm urlForm = new URLForm();
+					urlForm.ShowDialog();
 				}
 
 				if (string.Equals(Program.logoff, "true", StringComparison.OrdinalIgnoreCase)) {

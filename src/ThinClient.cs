@@ -140,7 +140,7 @@ namespace genericsso
         /// </summary>
         private void InitializeComponent()
         {
-            this.dbData = new System.Windows.Forms.GroupBox();
+            this.gbData = new System.Windows.Forms.GroupBox();
             this.btnSubmit = new System.Windows.Forms.Button();
             this.txtAutomation = new System.Windows.Forms.TextBox();
             this.lblAutomation = new System.Windows.Forms.Label();
@@ -154,31 +154,31 @@ namespace genericsso
             this.lblDebug = new System.Windows.Forms.Label();
             this.txtDriverPath = new System.Windows.Forms.TextBox();
             this.cbDebug = new System.Windows.Forms.ComboBox();
-            this.dbData.SuspendLayout();
+            this.gbData.SuspendLayout();
             this.SuspendLayout();
             // 
-            // dbData
+            // gbData
             // 
-            this.dbData.CausesValidation = false;
-            this.dbData.Controls.Add(this.cbDebug);
-            this.dbData.Controls.Add(this.txtDriverPath);
-            this.dbData.Controls.Add(this.lblDebug);
-            this.dbData.Controls.Add(this.lblDriverPath);
-            this.dbData.Controls.Add(this.btnSubmit);
-            this.dbData.Controls.Add(this.txtAutomation);
-            this.dbData.Controls.Add(this.lblAutomation);
-            this.dbData.Controls.Add(this.txtURL);
-            this.dbData.Controls.Add(this.lblURL);
-            this.dbData.Controls.Add(this.txtProcess);
-            this.dbData.Controls.Add(this.lblProcess);
-            this.dbData.Controls.Add(this.cbBrowser);
-            this.dbData.Controls.Add(this.lblBrowser);
-            this.dbData.Location = new System.Drawing.Point(13, 13);
-            this.dbData.Name = "dbData";
-            this.dbData.Size = new System.Drawing.Size(365, 388);
-            this.dbData.TabIndex = 0;
-            this.dbData.TabStop = false;
-            this.dbData.Text = "Data";
+            this.gbData.CausesValidation = false;
+            this.gbData.Controls.Add(this.cbDebug);
+            this.gbData.Controls.Add(this.txtDriverPath);
+            this.gbData.Controls.Add(this.lblDebug);
+            this.gbData.Controls.Add(this.lblDriverPath);
+            this.gbData.Controls.Add(this.btnSubmit);
+            this.gbData.Controls.Add(this.txtAutomation);
+            this.gbData.Controls.Add(this.lblAutomation);
+            this.gbData.Controls.Add(this.txtURL);
+            this.gbData.Controls.Add(this.lblURL);
+            this.gbData.Controls.Add(this.txtProcess);
+            this.gbData.Controls.Add(this.lblProcess);
+            this.gbData.Controls.Add(this.cbBrowser);
+            this.gbData.Controls.Add(this.lblBrowser);
+            this.gbData.Location = new System.Drawing.Point(13, 13);
+            this.gbData.Name = "gbData";
+            this.gbData.Size = new System.Drawing.Size(365, 388);
+            this.gbData.TabIndex = 0;
+            this.gbData.TabStop = false;
+            this.gbData.Text = "Data";
             // 
             // btnSubmit
             // 
@@ -322,7 +322,7 @@ namespace genericsso
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CausesValidation = false;
             this.ClientSize = new System.Drawing.Size(390, 411);
-            this.Controls.Add(this.dbData);
+            this.Controls.Add(this.gbData);
             this.Font = new System.Drawing.Font("Calibri", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.Fixed3D;
             this.MaximizeBox = false;
@@ -331,8 +331,8 @@ namespace genericsso
             this.ShowIcon = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Thin Client Configurator";
-            this.dbData.ResumeLayout(false);
-            this.dbData.PerformLayout();
+            this.gbData.ResumeLayout(false);
+            this.gbData.PerformLayout();
             this.ResumeLayout(false);
 
         }
@@ -342,7 +342,7 @@ namespace genericsso
 
         #region Fields (UI)
 
-        private System.Windows.Forms.GroupBox dbData;
+        private System.Windows.Forms.GroupBox gbData;
         private System.Windows.Forms.Label lblProcess;
         private System.Windows.Forms.Label lblBrowser;
         private System.Windows.Forms.Button btnSubmit;
